@@ -104,7 +104,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
-        public static bool anyKey => held.Count > 0;
+        public static bool anyKeyDown => down.Count > 0;
     }
 
     public record struct Vector3(float x, float y, float z)

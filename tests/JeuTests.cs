@@ -197,7 +197,9 @@ public class JeuTests
     [Fact]
     public void CreditsRamenentAuMenu()
     {
-        var moteur = Partie("enter J1Ame Attrapeur", "R", "Space");
+        var moteur = Partie("enter J1Ame Attrapeur", "R", "R");
+        Assert.Equal("Credit", Scene());
+        moteur.Lire("R Space");
         Assert.Equal("Menu", Scene());
     }
 }

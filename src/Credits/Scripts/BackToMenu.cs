@@ -12,7 +12,7 @@ public class BackToMenu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.anyKey)
+        if (Input.anyKeyDown)
         {
             SceneManager.LoadScene("Menu");
         }
