@@ -44,15 +44,15 @@ public class JeuTests
     static void Deplacements(string joueur, string anim, int vitesse, params string[] touches)
     {
         var moteur = Partie();
-        var sens = new[] { ("Left", -1, 0), ("Right", 1, 0), ("Back", 0, 1), ("Face", 0, -1) };
-        for (var i = 0; i < 4; i++)
+        var sens = new (string nom, int x, int y)[] { ("Left", -1, 0), ("Right", 1, 0), ("Back", 0, 1), ("Face", 0, -1) };
+        for (var i = 0; i < sens.Length; i++)
         {
             moteur.Lire(touches[i]);
-            Assert.Equal(new Vector3(sens[i].Item2 * vitesse, sens[i].Item3 * vitesse, 0), De<Rigidbody2D>(moteur, joueur).velocity);
-            Assert.Equal(anim + sens[i].Item1, De<Animator>(moteur, joueur).state);
+            Assert.Equal(new Vector3(sens[i].x * vitesse, sens[i].y * vitesse, 0), De<Rigidbody2D>(moteur, joueur).velocity);
+            Assert.Equal(anim + sens[i].nom, De<Animator>(moteur, joueur).state);
             moteur.Lire("");
             Assert.Equal(new Vector3(0, 0, 0), De<Rigidbody2D>(moteur, joueur).velocity);
-            Assert.Equal(anim + "Idle" + sens[i].Item1, De<Animator>(moteur, joueur).state);
+            Assert.Equal(anim + "Idle" + sens[i].nom, De<Animator>(moteur, joueur).state);
         }
     }
 
