@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Video;
 
 // Does Unity's part: builds each scene's objects as the scene file would, runs the frame loop,
-// hands on the keys held and the trigger events, and prints what the jobs change.
+// hands on the keys held and the trigger events, and prints what the scripts change.
 public class Moteur
 {
     public const float Pas = 1 / 64f;   // one frame of simulated time

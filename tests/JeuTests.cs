@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Each job of the game, driven through the example's engine part exactly as its Main does.
+// What the game does, driven through the example's engine part exactly as its Main does.
 public class JeuTests
 {
     readonly StringWriter sortie = new StringWriter();
